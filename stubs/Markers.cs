@@ -1,0 +1,29 @@
+// Stand-in for the Welririx framework: namespaces the files only name in using lines.
+// An empty namespace does not cross an assembly, so each gets one marker class.
+namespace Welririx.Common { internal static class NamespaceMarker { } }
+namespace Welririx.Common.Business { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Utils { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Reference { internal static class NamespaceMarker { } }
+namespace Welririx.Core.WorkflowServices { internal static class NamespaceMarker { } }
+namespace Welririx.Core.SystemCache { internal static class NamespaceMarker { } }
+namespace Welririx.Core.CompatibilityService { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Serialization { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Security.Users { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Batch { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Batch.Configuration { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Batch.Service { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Batch.Service.Data { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Data.Generic { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Common.Search.Relationship { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Common.Search.Relationship.Data.SearchRelation { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Common.Search.Relationship.Data.SearchStorageObject { internal static class NamespaceMarker { } }
+namespace Welririx.Core.Common.Search.Framework.Data.SearchStorageObject { internal static class NamespaceMarker { } }
+namespace Welririx.Module.Twf.Business { internal static class NamespaceMarker { } }
+namespace Welririx.Module.Twf.Events.Business { internal static class NamespaceMarker { } }
+namespace Welririx.Module.Twf.Sys.Base { internal static class NamespaceMarker { } }
+namespace Welririx.Resources { internal static class NamespaceMarker { } }
+namespace Welririx.AreaTypes { internal static class NamespaceMarker { } }
+namespace Welririx.AddressApplet { internal static class NamespaceMarker { } }
+namespace Welririx.UI.Web.Applets { internal static class NamespaceMarker { } }
+namespace Welririx.UI.Web.Processor { internal static class NamespaceMarker { } }
+namespace Welririx.UI.Web.Transactions { internal static class NamespaceMarker { } }
