@@ -51,9 +51,9 @@ namespace Welririx.AssetManagement
 
         public override Result InitView()
         {
-            // Only the update flag is stored here. "showSavedPage" is left unset, so OnSave's
-            // unboxing cast of it depends on some other entry point having saved it first.
             SaveStateValue("updateExistingSched", false);
+            // A plain start always ends on the confirmation page after saving.
+            SaveStateValue("showSavedPage", true);
 
             SetViewPage(PageUrl);
 
@@ -104,8 +104,9 @@ namespace Welririx.AssetManagement
             }
 
             // Puts OnSave on the update path and changes the page header to "Update".
-            // "showSavedPage" is not set here.
+            // The windowed start closes the window after a successful save.
             SaveStateValue("updateExistingSched", true);
+            SaveStateValue("showSavedPage", false);
 
             result += OpenWindow(PageUrl);
             return result;

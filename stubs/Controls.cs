@@ -100,7 +100,7 @@ namespace Welririx.UI.Web.Controls
 
         public void RaisePostBackEvent(string eventArgument)
         {
-            ((Page)Page).RunRule(PopupRule, ID);
+            if (eventArgument == "popup" && !string.IsNullOrEmpty(PopupRule)) ((Page)Page).RunRule(PopupRule, ID);
         }
     }
 
@@ -397,7 +397,7 @@ namespace Welririx.UI.Web.Controls
 
         private static string Format(object value)
         {
-            if (value is DateTime) return ((DateTime)value).ToShortDateString();
+            if (value is DateTime) return (DateTime)value == NullDefault.DateTimeDefault ? "" : ((DateTime)value).ToShortDateString();
             return Converter.CastToString(value);
         }
 
@@ -529,9 +529,13 @@ namespace Welririx.UI.Web.Controls
             AppletHost.RunRule(this, rule, sourceId, args);
         }
 
+        private readonly LiteralControl m_Header = new LiteralControl();
+
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
+            System.Web.UI.HtmlControls.HtmlForm form = AppletHost.All<System.Web.UI.HtmlControls.HtmlForm>(this).FirstOrDefault();
+            if (form != null) form.Controls.AddAt(0, m_Header);
             AppletHost.Attach(this);
         }
 
@@ -545,9 +549,8 @@ namespace Welririx.UI.Web.Controls
         {
             AppletHost.Finish(this);
             base.OnPreRender(e);
-            if (Form != null)
-                Form.Controls.AddAt(0, new LiteralControl("<h1 class=\"header\">" + HttpUtility.HtmlEncode(HeaderTitle ?? "") + "</h1>"
-                    + string.Concat(AppletRequest.Current.Messages.Select(m => m.Render()))));
+            m_Header.Text = "<h1 class=\"header\">" + HttpUtility.HtmlEncode(HeaderTitle ?? "") + "</h1>"
+                + string.Concat(AppletRequest.Current.Messages.Select(m => m.Render()));
         }
 
         protected override void Render(HtmlTextWriter writer)

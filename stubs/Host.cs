@@ -385,7 +385,7 @@ namespace Welririx.UI.Web
     }
 
     /// <summary>A page built in code: a form and the applet's content.</summary>
-    public abstract class CodePage : Welririx.UI.Web.Controls.Page
+    public abstract class CodePage : Welririx.UI.Web.Controls.Page, IRequiresSessionState
     {
         protected HtmlForm PageForm { get; private set; }
 
