@@ -108,7 +108,7 @@ namespace Welririx.UI.Web.Controls
     {
         public string Property { get; set; }
         public object GetValue() { return Text; }
-        public void SetValue(object value) { Text = value is DateTime ? ((DateTime)value).ToShortDateString() : Converter.CastToString(value); }
+        public void SetValue(object value) { Text = Grid.Format(value); }
         public IEnumerable<IDOperativeByCommonID> GetCriteria(string module) { yield break; }
         public object SaveSnapshot() { return Text; }
         public void LoadSnapshot(object snapshot) { Text = (string)snapshot; }
@@ -333,6 +333,7 @@ namespace Welririx.UI.Web.Controls
         /// <summary>A rule run by a row's zoom link, given the row's ZoomField value.</summary>
         public string ZoomRule { get; set; }
         public string ZoomField { get; set; }
+        public string ZoomText { get; set; } = "Zoom";
 
         private string StateKey { get { return "__grid:" + UniqueID; } }
 
@@ -395,7 +396,7 @@ namespace Welririx.UI.Web.Controls
             }
         }
 
-        private static string Format(object value)
+        internal static string Format(object value)
         {
             if (value is DateTime) return (DateTime)value == NullDefault.DateTimeDefault ? "" : ((DateTime)value).ToShortDateString();
             return Converter.CastToString(value);
@@ -415,7 +416,7 @@ namespace Welririx.UI.Web.Controls
                 foreach (GridColumn col in Columns)
                     writer.Write("<td>" + HttpUtility.HtmlEncode(Format(row.Cells[col.ID].Value)) + "</td>");
                 if (!string.IsNullOrEmpty(ZoomRule))
-                    writer.Write("<td><a class=\"zoom\" href=\"javascript:" + HttpUtility.HtmlAttributeEncode(Page.ClientScript.GetPostBackEventReference(this, "zoom:" + i)) + "\">Zoom</a></td>");
+                    writer.Write("<td><a class=\"zoom\" href=\"javascript:" + HttpUtility.HtmlAttributeEncode(Page.ClientScript.GetPostBackEventReference(this, "zoom:" + i)) + "\">" + HttpUtility.HtmlEncode(ZoomText) + "</a></td>");
                 writer.Write("</tr>");
             }
             writer.Write("</table>");

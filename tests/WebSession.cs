@@ -112,6 +112,13 @@ namespace Welririx.AssetManagement.Tests
             return m.Groups[1].Value;
         }
 
+        /// <summary>The name a control's script posts back with (a field's name, or a grid's).</summary>
+        private string PostBackTarget(string id)
+        {
+            Match m = Regex.Match(Html, "__doPostBack\\((?:'|&#39;)((?:[^'&]*\\$)?" + Regex.Escape(id) + ")(?:'|&#39;)");
+            return m.Success ? m.Groups[1].Value : NameOf(id);
+        }
+
         /// <summary>The value the form posts for a field now.</summary>
         public string Value(string id)
         {
@@ -155,7 +162,7 @@ namespace Welririx.AssetManagement.Tests
                 else fields[name] = v.ToString();
             }
             if (button != null) fields[NameOf(button)] = "x";
-            fields["__EVENTTARGET"] = target == null ? "" : NameOf(target);
+            fields["__EVENTTARGET"] = target == null ? "" : PostBackTarget(target);
             fields["__EVENTARGUMENT"] = argument;
             string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
             return Read(m_Client.PostAsync(new Uri(Url, action), new FormUrlEncodedContent(fields)).Result);
