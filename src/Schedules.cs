@@ -246,6 +246,13 @@ namespace Welririx.AssetManagement
         public Responsibility Responsibility { get { return m_Responsibility; } }
         public DateTime ScheduledDate { get; set; }
 
+        /// <summary>Reads the asset and the group the inspection is for.</summary>
+        protected override void OnLoaded()
+        {
+            if (m_Asset.AssetKey > 0) m_Asset.LoadByKey();
+            if (m_AssetGroup.GroupKey > 0) m_AssetGroup.Load();
+        }
+
         internal AssetInspection CopyFor(DateTime scheduledDate)
         {
             AssetInspection copy = (AssetInspection)MemberwiseClone();

@@ -153,7 +153,7 @@ namespace Welririx.Core.Business
             return LoadWhere(new[] { new Criterion(map.KeyColumn, GetProperty(map.KeyPath)) });
         }
 
-        /// <summary>Loads by the natural key: the ID paths that hold a value.</summary>
+        /// <summary>Loads by the natural key: its ID paths, but for numbers left at zero.</summary>
         public virtual Result LoadByID()
         {
             EntityMap map = BoundMap;
@@ -161,7 +161,7 @@ namespace Welririx.Core.Business
             foreach (string path in map.IdPaths)
             {
                 object value = GetProperty(path);
-                if (value == null || (value is string && (string)value == "") || (value is int && (int)value == 0)) continue;
+                if (value == null || (value is int && (int)value == 0)) continue;
                 criteria.Add(new Criterion(map.ColumnOf(path), value));
             }
             if (criteria.Count == 0) return Result.NoDataFound;

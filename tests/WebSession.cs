@@ -149,9 +149,10 @@ namespace Welririx.AssetManagement.Tests
 
         /// <summary>
         /// Posts the form with these values (by control ID; null unchecks or removes), clicking a
-        /// button, or raising a postback on a control (target) as the page's script does.
+        /// button, or raising a postback on a control (target) as the page's script does; with a
+        /// grid, the rows selected in it.
         /// </summary>
-        public string Post(object values, string button = null, string target = null, string argument = "")
+        public string Post(object values, string button = null, string target = null, string argument = "", string grid = null, params int[] rows)
         {
             Dictionary<string, string> fields = Fields();
             foreach (var p in values.GetType().GetProperties())
@@ -165,7 +166,14 @@ namespace Welririx.AssetManagement.Tests
             fields["__EVENTTARGET"] = target == null ? "" : PostBackTarget(target);
             fields["__EVENTARGUMENT"] = argument;
             string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-            return Read(m_Client.PostAsync(new Uri(Url, action), new FormUrlEncodedContent(fields)).Result);
+            List<KeyValuePair<string, string>> form = fields.ToList();
+            if (grid != null)
+            {
+                string name = Regex.Match(Html, "name=\"((?:[^\"]*\\$)?" + Regex.Escape(grid) + "\\$sel)\"").Groups[1].Value;
+                form.RemoveAll(f => f.Key == name);
+                form.AddRange(rows.Select(r => new KeyValuePair<string, string>(name, r.ToString())));
+            }
+            return Read(m_Client.PostAsync(new Uri(Url, action), new FormUrlEncodedContent(form)).Result);
         }
     }
 }
