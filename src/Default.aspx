@@ -89,5 +89,13 @@
   <label>Asset type <input type="text" name="a0" /></label>
   <input type="submit" value="Open" />
 </form>
+<form id="t0" method="get" action="TaskConfig.axd">
+  <input type="hidden" name="moniker" value="Welririx.AssetManagement.TaskManagerConditionApplet" />
+  <b>Task condition for an asset</b> <input type="submit" value="Open" />
+</form>
+<form id="t1" method="get" action="TaskConfig.axd">
+  <input type="hidden" name="moniker" value="Welririx.AssetManagement.TaskManagerGroupConditionApplet" />
+  <b>Task condition for an asset group</b> <input type="submit" value="Open" />
+</form>
 </body>
 </html>

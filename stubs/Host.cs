@@ -47,6 +47,8 @@ namespace Welririx.UI.Web
         public bool Redirected;
         public string SourceID;
         public AppletContext PageContext;
+        /// <summary>The applet opened last in this request.</summary>
+        public AppletContext Opened;
         public VisualApplet Applet;
 
         public static AppletRequest Current
@@ -110,7 +112,7 @@ namespace Welririx.UI.Web
         /// arguments (texts convert to int, then string, then object); then saves its state.
         /// </summary>
         public static Result Open(string moniker, AppletContext parent, string callback, object[] args, string hostPage,
-            string signature = null, bool fromText = false)
+            string signature = null, bool fromText = false, string initMethod = "InitView")
         {
             AppletContext ctx;
             lock (Contexts)
@@ -121,19 +123,13 @@ namespace Welririx.UI.Web
             VisualApplet applet = Instantiate(ctx);
             Result result = applet.SetDefaultValues();
             object[] converted;
-            MethodInfo init = ChooseMethod(applet.GetType(), "InitView", args ?? new object[0], signature, fromText, out converted);
-            if (init == null) throw new InvalidOperationException("No InitView of " + moniker + " takes these arguments");
+            AppletRequest.Current.Opened = ctx;
+            MethodInfo init = ChooseMethod(applet.GetType(), initMethod, args ?? new object[0], signature, fromText, out converted);
+            if (init == null) throw new InvalidOperationException("No " + initMethod + " of " + moniker + " takes these arguments");
             result += (Result)init.Invoke(applet, converted);
             if (!ctx.Closed) applet.SaveStateSettings(false);
             if (ctx.ViewUrl == null) Contexts.Remove(ctx.Id);
             return result;
-        }
-
-        /// <summary>Opens a contained applet in a host page through InitViewEx.</summary>
-        public static AppletContext OpenContained(string moniker, string hostPage, object[] args)
-        {
-            Open(moniker, null, null, args, hostPage);
-            return Contexts.Values.Where(c => c.Moniker == moniker).OrderByDescending(c => c.Id).First();
         }
 
         private static int Rank(Type t)
@@ -432,6 +428,72 @@ namespace Welririx.UI.Web
                 pick.Click += (s, e) => RunRule("OnPick", pick.ID, ((WebControls.LinkButton)s).CommandArgument);
                 PageForm.Controls.Add(pick);
                 PageForm.Controls.Add(new LiteralControl("<br/>"));
+            }
+        }
+    }
+}
+
+namespace Welririx.UI.Web
+{
+    /// <summary>
+    /// The task manager's configuration page: hosts a task applet's user control, validates it and
+    /// shows its TaskConfig XML, and reopens the applet from XML through any InitViewEx form.
+    /// </summary>
+    public class TaskConfigPage : CodePage
+    {
+        private readonly UserControlContainer m_Container = new UserControlContainer { ID = "ucc" };
+        private readonly WebControls.TextBox m_Config = new WebControls.TextBox { ID = "tbConfig", TextMode = WebControls.TextBoxMode.MultiLine, Rows = 12, Columns = 80 };
+        private readonly WebControls.TextBox m_Source = new WebControls.TextBox { ID = "tbSource" };
+        private readonly WebControls.DropDownList m_Form = new WebControls.DropDownList { ID = "ddForm" };
+        private string m_Moniker;
+
+        protected override void BuildContent()
+        {
+            HeaderTitle = "Task Configuration";
+            VisualApplet applet = AppletHost.AppletOf(this);
+            m_Moniker = applet == null ? Request.QueryString["moniker"] : applet.Context.Moniker;
+            if (applet == null && m_Moniker != null)
+                Open(new object[] { "", m_Container });
+            PageForm.Controls.Add(m_Container);
+            if (applet != null) m_Container.Controls.Add(LoadControl(applet.Context.ViewUrl));
+            WebControls.Button validate = new WebControls.Button { ID = "btnValidate", Text = "Validate" };
+            validate.Click += delegate { Validate(); };
+            WebControls.Button reopen = new WebControls.Button { ID = "btnReopen", Text = "Reopen" };
+            reopen.Click += delegate { Reopen(); };
+            foreach (string form in new[] { "key, container", "key, container, source", "key, id, config", "key, id, config, source", "key, id, config, task key" })
+                m_Form.Items.Add(form);
+            foreach (Control c in new Control[] { new LiteralControl("<p>"), validate, new LiteralControl("</p><p>Task configuration XML<br/>"), m_Config,
+                new LiteralControl("</p><p>Reopen with InitViewEx("), m_Form, new LiteralControl(") inspection source "), m_Source, reopen, new LiteralControl("</p>") })
+                PageForm.Controls.Add(c);
+        }
+
+        private void Open(object[] args)
+        {
+            AppletHost.Open(m_Moniker, null, null, args, AppletHost.PagePath + "/TaskConfig.axd", null, false, "InitViewEx");
+            AppletRequest.Current.Navigate(AppletRequest.Current.Opened);
+        }
+
+        private void Validate()
+        {
+            Welririx.Core.BatchProcessing.ITaskApplet task = AppletHost.AppletOf(this) as Welririx.Core.BatchProcessing.ITaskApplet;
+            if (task == null) return;
+            if (task.OnValidate().IsSuccess)
+                m_Config.Text = task.TaskConfig;
+            else
+                AddCommand(new CmdMessageBox("The task condition is not valid."));
+        }
+
+        private void Reopen()
+        {
+            string xml = m_Config.Text.Trim();
+            string source = m_Source.Text.Trim();
+            switch (m_Form.SelectedIndex)
+            {
+                case 0: Open(new object[] { xml, m_Container }); break;
+                case 1: Open(new object[] { xml, m_Container, source }); break;
+                case 2: Open(new object[] { null, m_Container.UniqueID, xml }); break;
+                case 3: Open(new object[] { null, m_Container.UniqueID, xml, source }); break;
+                default: Open(new object[] { null, m_Container.UniqueID, xml, 0 }); break;
             }
         }
     }

@@ -14,7 +14,7 @@ namespace Welririx.AssetManagement.Tests
         private static InspectionSchedule NewSchedule(int timeInterval, string unit, DateTime next)
         {
             InspectionSchedule s = new InspectionSchedule { InspectionSource = AssetInspectionSource.AssetManagement, InspectionType = 2, TimeInterval = timeInterval, ScheduleType = unit, NextScheduledDate = next };
-            s.Asset.AssetKey = 2;
+            s.Asset.AssetKey = 102;
             s.Asset.AssetType.AssetType = 120;
             s.Asset.ID = "HYD-002";
             Assert.True(s.AddInspectionSchedule().IsSuccess);
@@ -81,7 +81,7 @@ namespace Welririx.AssetManagement.Tests
             Assert.Equal("HYD-002", loaded.Asset.ID);
 
             DBOperativeCollection filter = new DBOperativeCollection();
-            filter.Add(new IDOperativeByCommonID("AssetManagement", "InspectionSchedule.Asset", ComparisonOperator.EqualTo, 2));
+            filter.Add(new IDOperativeByCommonID("AssetManagement", "InspectionSchedule.Asset", ComparisonOperator.EqualTo, 102));
             filter.Add(new IDOperativeByCommonID("AssetManagement", "InspectionSchedule.AssignedTo.EmployeeID", ComparisonOperator.EqualTo, "QA-" + s.InspectionScheduleKey));
             InspectionScheduleCollection schedules = new InspectionScheduleCollection();
             schedules.Load(filter);

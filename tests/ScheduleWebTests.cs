@@ -46,7 +46,7 @@ namespace Welririx.AssetManagement.Tests
         public void CreateScheduleChecksWorkDaysAndIntervalAndSavesNothing()
         {
             WebSession web = new WebSession(m_Server);
-            web.Open("CreateInspectionScheduleApplet", "Int32,Int32", 120, 1);
+            web.Open("CreateInspectionScheduleApplet", "Int32,Int32", 120, 101);
             web.Post(new { cbWeekdays = (string)null, ebInspType = "Flush", ebInterval = "0" }, button: "btnSave");
             Assert.EndsWith("CreateInspectionSchedule.aspx", web.Url.AbsolutePath);
             Assert.Contains("At least one of Weekend or Weekday must be selected.", web.Text);
@@ -69,19 +69,19 @@ namespace Welririx.AssetManagement.Tests
         public void UpdateScheduleShowsItsHeaderAndSavesTheChange()
         {
             WebSession web = new WebSession(m_Server);
-            web.Open("CreateInspectionScheduleApplet", "Int32,Int32", 120, 2);
+            web.Open("CreateInspectionScheduleApplet", "Int32,Int32", 120, 102);
             web.Post(new { ebInspType = "Flush", ebInterval = "5", ebAssignedTo = "FIRST" }, button: "btnSave");
             web.Open("LookupInspectionScheduleApplet", "");
             web.Post(new { ebAssignTo = "FIRST" }, button: "button1");
             int number = int.Parse(Regex.Match(web.Text, @"(\d+) HYD-002 120 Service Flush").Groups[1].Value);
 
-            web.Open("CreateInspectionScheduleApplet", "Int32,Int32,Int32", 120, 2, number);
+            web.Open("CreateInspectionScheduleApplet", "Int32,Int32,Int32", 120, 102, number);
             Assert.Contains("Update Inspection Schedule", web.Text);
             Assert.Equal("Flush", web.Value("ebInspType"));
             web.Post(new { ebInterval = "9", ebAssignedTo = "SECOND" }, button: "btnSave");
             Assert.EndsWith("Default.aspx", web.Url.AbsolutePath);
 
-            web.Open("CreateInspectionScheduleApplet", "Int32,Int32,Int32", 120, 2, number);
+            web.Open("CreateInspectionScheduleApplet", "Int32,Int32,Int32", 120, 102, number);
             Assert.Equal("9", web.Value("ebInterval"));
             Assert.Equal("SECOND", web.Value("ebAssignedTo"));
         }
