@@ -90,6 +90,12 @@ namespace Welririx.UI.Web.Controls
             Enabled = (bool)s[1];
         }
 
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            if (!string.IsNullOrEmpty(PopupRule)) Page.ClientScript.GetPostBackEventReference(this, "popup");
+        }
+
         protected override void Render(HtmlTextWriter writer)
         {
             base.Render(writer);
@@ -394,6 +400,12 @@ namespace Welririx.UI.Web.Controls
                 for (int i = 0; i < state.Rows.Count; i++)
                     state.Rows[i].Selected = selected.Contains(i.ToString(CultureInfo.InvariantCulture));
             }
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            if (!string.IsNullOrEmpty(ZoomRule)) Page.ClientScript.GetPostBackEventReference(this, "");
         }
 
         internal static string Format(object value)

@@ -101,9 +101,10 @@ namespace Welririx.AssetManagement.Tests
         public void CreateGroupScheduleSavesItAndUpdateClosesTheWindow()
         {
             WebSession web = new WebSession(m_Server);
-            web.Open("CreateGroupInspectionScheduleApplet", "Object", "121");
-            Assert.Equal("121", web.Value("ddbAssetType"));
+            web.Open("CreateGroupInspectionScheduleApplet", "");
             Assert.DoesNotContain("Valve", web.Text);
+            web.Post(new { ddbAssetType = "121", ebInspType = "Flush" }, target: "ddbAssetType");
+            Assert.Equal("", web.Value("ebInspType"));
             web.Post(new { ebAssetGroup = "SOUTH", ebInspType = "Seal Check", ebInterval = "0" }, button: "btnSave");
             Assert.Contains("A value greater than 0 is required for Time Interval.", web.Text);
             web.Post(new { ebInterval = "4", ebAssignedTo = "GROUPER" }, button: "btnSave");
