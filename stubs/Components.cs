@@ -209,10 +209,6 @@ namespace Welririx.Core.Business
     {
         private readonly List<T> m_Items = new List<T>();
 
-        public int Count { get { return m_Items.Count; } }
-
-        public T this[int index] { get { return m_Items[index]; } }
-
         public virtual Result Load(DBOperativeCollection filter)
         {
             EntityMap map = Database.MapOf(typeof(T));
@@ -263,9 +259,8 @@ namespace Welririx.Core.Business
 
 namespace Welririx.Core.Security
 {
-    /// <summary>The signed-in user. The stand-in has one user, "ADMIN".</summary>
+    /// <summary>The signed-in user.</summary>
     public class User : Welririx.Core.Business.Component
     {
-        public string UserID { get; set; } = "ADMIN";
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using Welririx.AssetManagement;
 using Welririx.Core;
 using Welririx.Core.Data;
@@ -85,8 +86,7 @@ namespace Welririx.AssetManagement.Tests
             filter.Add(new IDOperativeByCommonID("AssetManagement", "InspectionSchedule.AssignedTo.EmployeeID", ComparisonOperator.EqualTo, "QA-" + s.InspectionScheduleKey));
             InspectionScheduleCollection schedules = new InspectionScheduleCollection();
             schedules.Load(filter);
-            Assert.Equal(new[] { s.InspectionScheduleKey }, new[] { schedules[0].InspectionScheduleKey });
-            Assert.Equal(1, schedules.Count);
+            Assert.Equal(new[] { s.InspectionScheduleKey }, schedules.Select(x => x.InspectionScheduleKey));
         }
 
         [Fact]

@@ -43,7 +43,7 @@ namespace Welririx.AssetManagement.Tests
         }
 
         [Fact]
-        public void CreateScheduleChecksWorkDaysAndIntervalAndSavesNothing()
+        public void CreateScheduleChecksItsFieldsAndSavesNothing()
         {
             WebSession web = new WebSession(m_Server);
             web.Open("CreateInspectionScheduleApplet", "Int32,Int32", 120, 101);
@@ -52,8 +52,12 @@ namespace Welririx.AssetManagement.Tests
             Assert.Contains("At least one of Weekend or Weekday must be selected.", web.Text);
             Assert.Contains("Either time interval or usage schedule must be entered.", web.Text);
 
-            web.Post(new { cbWeekdays = "on", ebInspType = "Oil Change", ebInterval = "2" }, button: "btnSave");
+            web.Post(new { cbWeekdays = "on", ebInspType = "Flush", ebInterval = "two" }, button: "btnSave");
+            Assert.Contains("'two' is not a valid integer.", web.Text);
+
+            web.Post(new { ebInspType = "Oil Change", ebInterval = "2" }, button: "btnSave");
             Assert.Contains("Invalid inspection type.", web.Text);
+            Assert.EndsWith("CreateInspectionSchedule.aspx", web.Url.AbsolutePath);
         }
 
         [Fact]
