@@ -80,7 +80,7 @@ namespace Welririx.AssetManagement.Tests
         /// <summary>The page's text without tags.</summary>
         public string Text
         {
-            get { return Regex.Replace(Regex.Replace(Regex.Replace(Html, "<script.*?</script>", "", RegexOptions.Singleline), "<[^>]+>", " "), @"\s+", " "); }
+            get { return WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(Regex.Replace(Html, "<script.*?</script>", "", RegexOptions.Singleline), "<[^>]+>", " "), @"\s+", " ")); }
         }
 
         private string Read(HttpResponseMessage response)
