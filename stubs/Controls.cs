@@ -19,7 +19,6 @@ namespace Welririx.UI.Web.Controls
     /// <summary>A control whose value the host and the applets read and write.</summary>
     public interface IValueControl
     {
-        string ID { get; }
         string UniqueID { get; }
         /// <summary>The component property (or, in a search, the entity property) it shows.</summary>
         string Property { get; }

@@ -115,9 +115,6 @@ namespace Welririx.Core.Data
         private static DataSet s_Data;
         private static readonly Dictionary<Type, EntityMap> s_Maps = new Dictionary<Type, EntityMap>();
 
-        /// <summary>The folder the data files are read from; App_Data of the application by default.</summary>
-        public static string DataFolder { get; set; }
-
         public static object SyncRoot { get { return s_Lock; } }
 
         public static DataSet Data
@@ -171,12 +168,8 @@ namespace Welririx.Core.Data
                     table.Columns.Add(c.Value, Nullable.GetUnderlyingType(type) ?? type);
                 }
             }
-            string folder = DataFolder;
-            if (folder == null)
-            {
-                string root = System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath ?? AppDomain.CurrentDomain.BaseDirectory;
-                folder = Path.Combine(root, "App_Data");
-            }
+            string root = System.Web.Hosting.HostingEnvironment.ApplicationPhysicalPath ?? AppDomain.CurrentDomain.BaseDirectory;
+            string folder = Path.Combine(root, "App_Data");
             if (Directory.Exists(folder))
                 foreach (string file in Directory.GetFiles(folder, "*.xml").OrderBy(f => f))
                     ds.ReadXml(file, XmlReadMode.IgnoreSchema);
