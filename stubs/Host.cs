@@ -219,9 +219,10 @@ namespace Welririx.UI.Web
             applet.RetrieveStateSettings();
         }
 
-        public static VisualApplet AppletOf(System.Web.UI.Page page)
+        /// <summary>The applet of this request's page.</summary>
+        public static VisualApplet CurrentApplet
         {
-            return AppletRequest.Current.Applet;
+            get { return AppletRequest.Current.Applet; }
         }
 
         /// <summary>
@@ -330,34 +331,34 @@ namespace Welririx.UI.Web
             return null;
         }
 
-        private static IEnumerable<KeyValuePair<IValueControl, object>> Bound(VisualApplet applet, Func<IComponent, string, object> target)
+        /// <summary>The controls bound to a component of the applet, with that component and the property path.</summary>
+        private static IEnumerable<Tuple<IValueControl, IComponent, string>> Bound(VisualApplet applet)
         {
             foreach (IValueControl c in All<IValueControl>(applet.Page).ToList())
             {
-                if (string.IsNullOrEmpty(c.Property) || c.Property.IndexOf('.') < 0) continue;
-                IComponent comp = applet.CompList.GetByID(c.Property.Substring(0, c.Property.IndexOf('.')));
-                if (comp == null) continue;
-                yield return new KeyValuePair<IValueControl, object>(c, target(comp, c.Property.Substring(c.Property.IndexOf('.') + 1)));
+                int dot = string.IsNullOrEmpty(c.Property) ? -1 : c.Property.IndexOf('.');
+                IComponent comp = dot < 0 ? null : applet.CompList.GetByID(c.Property.Substring(0, dot));
+                if (comp != null) yield return Tuple.Create(c, comp, c.Property.Substring(dot + 1));
             }
         }
 
         public static void FillBoundControls(VisualApplet applet)
         {
-            foreach (var b in Bound(applet, (comp, path) => comp.GetProperty(path)))
+            foreach (var b in Bound(applet))
             {
-                if (b.Key is AssetControl) ((AssetControl)b.Key).Fill((IComponent)b.Value);
-                else b.Key.SetValue(b.Value);
+                object value = b.Item2.GetProperty(b.Item3);
+                if (b.Item1 is AssetControl) ((AssetControl)b.Item1).Fill((IComponent)value);
+                else b.Item1.SetValue(value);
             }
         }
 
         private static void PostBoundControls(VisualApplet applet)
         {
-            foreach (var b in Bound(applet, (comp, path) => new KeyValuePair<IComponent, string>(comp, path)))
+            foreach (var b in Bound(applet))
             {
-                var target = (KeyValuePair<IComponent, string>)b.Value;
-                if (b.Key is AssetControl) ((AssetControl)b.Key).Post((IComponent)target.Key.GetProperty(target.Value));
-                else if (!(b.Key is Welririx.UI.Web.Controls.Label) && !(b.Key is Grid) && (!(b.Key is EditBox) || ((EditBox)b.Key).IsValidValue()))
-                    target.Key.SetProperty(target.Value, b.Key.GetValue());
+                if (b.Item1 is AssetControl) ((AssetControl)b.Item1).Post((IComponent)b.Item2.GetProperty(b.Item3));
+                else if (!(b.Item1 is Welririx.UI.Web.Controls.Label) && !(b.Item1 is Grid) && (!(b.Item1 is EditBox) || ((EditBox)b.Item1).IsValidValue()))
+                    b.Item2.SetProperty(b.Item3, b.Item1.GetValue());
             }
         }
         #endregion
@@ -407,7 +408,7 @@ namespace Welririx.UI.Web
 
         protected override void BuildContent()
         {
-            VisualApplet applet = AppletHost.AppletOf(this);
+            VisualApplet applet = AppletHost.CurrentApplet;
             if (applet == null) return;
             m_View = applet.Context.ViewUrl;
             PageForm.Controls.Add(LoadControl(m_View));
@@ -420,7 +421,7 @@ namespace Welririx.UI.Web
         protected override void BuildContent()
         {
             HeaderTitle = "Select a value";
-            SystemPopupApplet applet = AppletHost.AppletOf(this) as SystemPopupApplet;
+            SystemPopupApplet applet = AppletHost.CurrentApplet as SystemPopupApplet;
             if (applet == null) return;
             foreach (string value in applet.Values())
             {
@@ -450,7 +451,7 @@ namespace Welririx.UI.Web
         protected override void BuildContent()
         {
             HeaderTitle = "Task Configuration";
-            VisualApplet applet = AppletHost.AppletOf(this);
+            VisualApplet applet = AppletHost.CurrentApplet;
             m_Moniker = applet == null ? Request.QueryString["moniker"] : applet.Context.Moniker;
             if (applet == null && m_Moniker != null)
                 Open(new object[] { "", m_Container });
@@ -475,7 +476,7 @@ namespace Welririx.UI.Web
 
         private void Validate()
         {
-            Welririx.Core.BatchProcessing.ITaskApplet task = AppletHost.AppletOf(this) as Welririx.Core.BatchProcessing.ITaskApplet;
+            Welririx.Core.BatchProcessing.ITaskApplet task = AppletHost.CurrentApplet as Welririx.Core.BatchProcessing.ITaskApplet;
             if (task == null) return;
             if (task.OnValidate().IsSuccess)
                 m_Config.Text = task.TaskConfig;
