@@ -16,7 +16,6 @@
     <w:GridColumn runat="server" ID="gcNextSchedDateTime" HeaderText="Scheduled" />
   </w:Grid>
   <w:NavigationBar runat="server" ID="NavigationBar1">
-    <w:Button runat="server" ID="btnView" Text="View inspection" Rule="ViewInspection" />
     <w:Button runat="server" ID="btnOK" Text="OK" Rule="OnClickOK" />
   </w:NavigationBar>
 </form>

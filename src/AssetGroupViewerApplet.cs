@@ -9,13 +9,18 @@ namespace Welririx.AssetManagement
     /// <summary>Shows an asset group and its assets.</summary>
     public class AssetGroupViewerApplet : ChildVisualApplet
     {
+        #region Fields
         private const string m_AssetGroup = "AssetGroup";
+        #endregion Fields
 
+        #region Properties
         protected override string PageUrl
         {
             get { return PagePath + "/AssetGroupViewer.aspx"; }
         }
+        #endregion Properties
 
+        #region Public Methods
         public Result InitView(int groupKey)
         {
             IAssetGroup group = (IAssetGroup)CompList.GetByID(m_AssetGroup);
@@ -25,7 +30,9 @@ namespace Welririx.AssetManagement
                 OpenMessageBox("The asset group was not found.");
             return result + SetViewPage(PageUrl);
         }
+        #endregion Public Methods
 
+        #region Protected Methods
         protected override Result SetDefaultValues()
         {
             Result result = base.SetDefaultValues();
@@ -46,10 +53,13 @@ namespace Welririx.AssetManagement
             ((Grid)FindControl("gdGroupAssets")).AddData(table);
             return base.InitialLoad();
         }
+        #endregion Protected Methods
 
+        #region Finish Rule
         public Result FinishRule()
         {
             return CloseView(true);
         }
+        #endregion Finish Rule
     }
 }

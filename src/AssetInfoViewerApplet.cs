@@ -7,13 +7,18 @@ namespace Welririx.AssetManagement
     /// <summary>Shows one asset.</summary>
     public class AssetInfoViewerApplet : ChildVisualApplet
     {
+        #region Fields
         private const string m_Asset = "Asset";
+        #endregion Fields
 
+        #region Properties
         protected override string PageUrl
         {
             get { return PagePath + "/AssetInfoViewer.aspx"; }
         }
+        #endregion Properties
 
+        #region Public Methods
         public Result InitView(int assetKey)
         {
             IAsset asset = (IAsset)CompList.GetByID(m_Asset);
@@ -23,7 +28,9 @@ namespace Welririx.AssetManagement
                 OpenMessageBox("The asset was not found.");
             return result + SetViewPage(PageUrl);
         }
+        #endregion Public Methods
 
+        #region Protected Methods
         protected override Result SetDefaultValues()
         {
             Result result = base.SetDefaultValues();
@@ -36,10 +43,13 @@ namespace Welririx.AssetManagement
             Page.HeaderTitle = "Asset";
             return base.InitialLoad();
         }
+        #endregion Protected Methods
 
+        #region Finish Rule
         public Result FinishRule()
         {
             return CloseView(true);
         }
+        #endregion Finish Rule
     }
 }

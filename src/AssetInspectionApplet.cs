@@ -8,13 +8,18 @@ namespace Welririx.AssetManagement
     /// <summary>Shows one generated inspection.</summary>
     public class AssetInspectionApplet : ChildVisualApplet
     {
+        #region Fields
         private const string m_Inspection = "Inspection";
+        #endregion Fields
 
+        #region Properties
         protected override string PageUrl
         {
             get { return PagePath + "/AssetInspection.aspx"; }
         }
+        #endregion Properties
 
+        #region Public Methods
         public Result InitView(int inspectionKey)
         {
             AssetInspection inspection = (AssetInspection)CompList.GetByID(m_Inspection);
@@ -24,7 +29,9 @@ namespace Welririx.AssetManagement
                 OpenMessageBox("The inspection was not found.");
             return result + SetViewPage(PageUrl);
         }
+        #endregion Public Methods
 
+        #region Protected Methods
         protected override Result SetDefaultValues()
         {
             Result result = base.SetDefaultValues();
@@ -47,10 +54,13 @@ namespace Welririx.AssetManagement
             }
             return result + base.InitialLoad();
         }
+        #endregion Protected Methods
 
+        #region Finish Rule
         public Result FinishRule()
         {
             return CloseView(true);
         }
+        #endregion Finish Rule
     }
 }

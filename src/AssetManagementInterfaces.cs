@@ -21,10 +21,12 @@ namespace Welririx.AssetManagement
     /// <summary>Inspection source codes as stored on schedules.</summary>
     public static class AssetInspectionSource
     {
+        #region Fields
         /// <summary>Service schedules, the ones the lookups list.</summary>
         public const string AssetManagement = "S";
         /// <summary>Group schedules saved in the group viewer; Service too, so the group lookup still lists them.</summary>
         public const string DBSource_G = "S";
+        #endregion Fields
     }
 
     public interface IAssetType : IComponent

@@ -12,17 +12,22 @@ namespace Welririx.AssetManagement
     /// </summary>
     public class InspectionTypePopupApplet : ChildVisualApplet
     {
+        #region Properties
         protected override string PageUrl
         {
             get { return PagePath + "/InspectionTypePopup.aspx"; }
         }
+        #endregion Properties
 
+        #region Public Methods
         public Result InitView(int assetType, string controlName)
         {
             SaveStateValue("AssetType", assetType);
             return SetViewPage(PageUrl);
         }
+        #endregion Public Methods
 
+        #region Protected Methods
         protected override Result InitialLoad()
         {
             Page.HeaderTitle = "Select Inspection Type";
@@ -37,13 +42,17 @@ namespace Welririx.AssetManagement
             foreach (AssetInspectionType type in types)
                 table.Rows.Add(type.InspectionTypeKey, type.InspectionType);
             ((Grid)FindControl("gdInspTypes")).AddData(table);
-            if (result.IsNoDataFound) OpenMessageBox("This asset type has no inspection types.");
+            if (result.IsNoDataFound)
+                OpenMessageBox("This asset type has no inspection types.");
             return base.InitialLoad();
         }
+        #endregion Protected Methods
 
+        #region Event Handlers
         public Result OnPick(string inspectionTypeKey)
         {
-            AssetInspectionType type = new AssetInspectionType { InspectionTypeKey = Converter.CastToInt(inspectionTypeKey) };
+            AssetInspectionType type = new AssetInspectionType();
+            type.InspectionTypeKey = Converter.CastToInt(inspectionTypeKey);
             Result result = type.LoadByKey();
             if (!result.IsNoDataFound)
                 result += CloseView(true, type.InspectionTypeKey, type.InspectionType);
@@ -54,5 +63,6 @@ namespace Welririx.AssetManagement
         {
             return CloseView(false);
         }
+        #endregion Event Handlers
     }
 }

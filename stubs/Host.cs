@@ -474,7 +474,7 @@ namespace Welririx.UI.Web
             AppletRequest.Current.Navigate(AppletRequest.Current.Opened);
         }
 
-        private void Validate()
+        private new void Validate()
         {
             Welririx.Core.BatchProcessing.ITaskApplet task = AppletHost.CurrentApplet as Welririx.Core.BatchProcessing.ITaskApplet;
             if (task == null) return;

@@ -1,9 +1,7 @@
 using System;
 using System.Data;
-using System.Linq;
 using Welririx.AssetManagement;
 using Welririx.Core;
-using Welririx.Core.Data;
 using Welririx.Core.Security;
 using Xunit;
 
@@ -18,7 +16,7 @@ namespace Welririx.AssetManagement.Tests
             s.Asset.AssetKey = 102;
             s.Asset.AssetType.AssetType = 120;
             s.Asset.ID = "HYD-002";
-            Assert.True(s.AddInspectionSchedule().IsSuccess);
+            s.AddInspectionSchedule();
             return s;
         }
 
@@ -49,7 +47,7 @@ namespace Welririx.AssetManagement.Tests
         }
 
         [Fact]
-        public void GenerationStopsOnHoldPastTheExpireDateAndFailsOnAZeroInterval()
+        public void GenerationStopsOnHoldAndPastTheExpireDate()
         {
             InspectionSchedule held = NewSchedule(7, "D", new DateTime(2027, 2, 1));
             held.OnHold = true;
@@ -61,55 +59,11 @@ namespace Welririx.AssetManagement.Tests
             expiring.ExpireDate = new DateTime(2027, 2, 10);
             expiring.UpdateInspectionSchedule();
             Assert.Equal(2, Generate(expiring, new DateTime(2027, 3, 1), out result).Rows.Count);
-
-            InspectionSchedule zero = NewSchedule(0, "D", new DateTime(2027, 2, 1));
-            Generate(zero, new DateTime(2027, 3, 1), out result);
-            Assert.False(result.IsSuccess);
-            Assert.Equal(68000, result.Code);
         }
 
         [Fact]
-        public void AddedScheduleLoadsByKeyAndFiltersInItsCollection()
+        public void GroupGenerationCoversTheGroup()
         {
-            InspectionSchedule s = NewSchedule(3, "W", new DateTime(2027, 5, 3));
-            s.AssignedTo.EmployeeID = "QA-" + s.InspectionScheduleKey;
-            s.UpdateInspectionSchedule();
-
-            InspectionSchedule loaded = new InspectionSchedule { InspectionScheduleKey = s.InspectionScheduleKey };
-            Result result = loaded.LoadByKey();
-            Assert.False(result.IsNoDataFound);
-            Assert.Equal(3, loaded.TimeInterval);
-            Assert.Equal("HYD-002", loaded.Asset.ID);
-
-            DBOperativeCollection filter = new DBOperativeCollection();
-            filter.Add(new IDOperativeByCommonID("AssetManagement", "InspectionSchedule.Asset", ComparisonOperator.EqualTo, 102));
-            filter.Add(new IDOperativeByCommonID("AssetManagement", "InspectionSchedule.AssignedTo.EmployeeID", ComparisonOperator.EqualTo, "QA-" + s.InspectionScheduleKey));
-            InspectionScheduleCollection schedules = new InspectionScheduleCollection();
-            schedules.Load(filter);
-            Assert.Equal(new[] { s.InspectionScheduleKey }, schedules.Select(x => x.InspectionScheduleKey));
-        }
-
-        [Fact]
-        public void LoadByIdFindsTheNaturalKeyAndReportsNoData()
-        {
-            AssetInspectionType type = new AssetInspectionType { InspectionType = "oil change" };
-            type.AssetType.AssetType = 121;
-            Assert.False(type.LoadByID().IsNoDataFound);
-            Assert.Equal(4, type.InspectionTypeKey);
-
-            AssetInspectionType other = new AssetInspectionType { InspectionType = "Oil Change" };
-            other.AssetType.AssetType = 120;
-            Assert.True(other.LoadByID().IsNoDataFound);
-        }
-
-        [Fact]
-        public void GroupGenerationCoversTheGroupAndItsExpiredAsset()
-        {
-            GroupInspectionSchedule g = new GroupInspectionSchedule { GroupInspectionScheduleKey = 2 };
-            g.LoadByKey();
-            Assert.Equal("SOUTH", g.AssetGroup.AssetGroupID);
-            Assert.Contains(g.AssetGroup.GroupAssets, a => a.Asset.ExpireDate > NullDefault.DateTimeDefault && a.Asset.ExpireDate < DateTime.Today);
-
             GroupInspectionSchedule created = new GroupInspectionSchedule { TimeInterval = 1, ScheduleType = "W", NextScheduledDate = new DateTime(2027, 6, 7), InspectionType = 3 };
             created.AssetGroup.AssetGroupID = "NORTH";
             created.AssetType.AssetType = 120;

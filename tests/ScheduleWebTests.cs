@@ -111,7 +111,10 @@ namespace Welririx.AssetManagement.Tests
             Assert.Equal("", web.Value("ebInspType"));
             web.Post(new { ebAssetGroup = "SOUTH", ebInspType = "Seal Check", ebInterval = "0" }, button: "btnSave");
             Assert.Contains("A value greater than 0 is required for Time Interval.", web.Text);
-            web.Post(new { ebInterval = "4", ebAssignedTo = "GROUPER" }, button: "btnSave");
+            web.Post(new { ebAssetGroup = "NOSUCH", ebInterval = "4", ebAssignedTo = "GROUPER" }, button: "btnSave");
+            Assert.Contains("Asset group NOSUCH does not exist.", web.Text);
+            Assert.EndsWith("CreateGroupInspectionSchedule.aspx", web.Url.AbsolutePath);
+            web.Post(new { ebAssetGroup = "SOUTH" }, button: "btnSave");
             int number = SavedNumber(web);
 
             web.Open("CreateGroupInspectionScheduleApplet", "Int32", number);
@@ -123,6 +126,10 @@ namespace Welririx.AssetManagement.Tests
 
             web.Open("CreateGroupInspectionScheduleApplet", "Int32", number);
             Assert.Equal("6", web.Value("ebInterval"));
+
+            web.Open("LookupGroupInspectionScheduleApplet", "");
+            web.Post(new { }, button: "button1");
+            Assert.DoesNotMatch(@"\b\d+ 0 \d+ Service", web.Text);
         }
 
         [Fact]
