@@ -24,11 +24,9 @@ namespace Welririx.AssetManagement
 		/// <returns>Welririx.Core.Result</returns>
 		public Result InitView(System.Data.DataTable gridInfo)
 		{
-			// Unlike the group version, the window is opened before the table is saved and success
-			// is always returned, ignoring the result of OpenWindow.
-			OpenWindow(this.PageUrl, 600, 436);
+			// The table is stored before the window opens so InitialLoad can find it.
 			this.SaveStateValue("gridInfo", gridInfo);
-			return Result.Success;
+			return OpenWindow(this.PageUrl, 600, 436);
 		}
 
 		/// <summary>

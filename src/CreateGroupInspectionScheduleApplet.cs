@@ -322,10 +322,9 @@ namespace Welririx.AssetManagement
                     Page.AddCommand(msg);
                 }
 
-                // int.Parse throws on an empty or non-numeric entry. Negative values pass this
-                // check.
-                int interval = int.Parse(GetControlValue("ebInterval").ToString());
-                if (interval == 0)
+                // An empty or non-numeric entry counts as 0 and gets the same message.
+                int interval = Converter.CastToInt(GetControlValue("ebInterval"));
+                if (interval <= 0)
                 {
                     proceed = false;
                     CmdSetValidationMsg msg = new CmdSetValidationMsg("ebInterval", "A value greater than 0 is required for Time Interval.");

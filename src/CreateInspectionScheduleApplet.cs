@@ -78,7 +78,7 @@ namespace Welririx.AssetManagement
         {
             Result result = Result.Success;
 
-            SaveStateValue("showSavedPage", true);
+            SaveStateValue("showSavedPage", false);
 
             IInspectionSchedule inspSched = (IInspectionSchedule)CompList.GetByID(m_InspSched);
             if (inspSched != null)
@@ -275,9 +275,9 @@ namespace Welririx.AssetManagement
             IInspectionSchedule inspSched = (IInspectionSchedule)CompList.GetByID(m_InspSched);
             String ctrlName = (String)GetControlValue(VContext.SourceID);
 
-            // Type 1 is treated as no asset selected. The user is asked to pick an asset instead
-            // of opening an empty list.
-            if (inspSched.Asset.AssetType.AssetType != 1)
+            // A type of 1 or less is treated as no asset selected, as in InitialLoad. The user is
+            // asked to pick an asset instead of opening an empty list.
+            if (inspSched.Asset.AssetType.AssetType > 1)
             {
                 String applt = "Welririx.AssetManagement.InspectionTypePopupApplet";
                 EventDelegate cback = new Welririx.UI.Web.Events.EventDelegate(InspectionTypePopupClosed);

@@ -66,7 +66,7 @@ namespace Welririx.AssetManagement
                 }
             }
 
-            this.SetInspectionType();
+            res += this.SetInspectionType();
 
             // Non-usage assets have the usage reschedule box disabled and not editable.
             if (IsUsageEquipmentAsset(issic.Asset.AssetType))

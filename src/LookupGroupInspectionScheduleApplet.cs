@@ -226,7 +226,7 @@ namespace Welririx.AssetManagement
 
         /// <summary>
         /// This is the callback from the due-date dialog. retParams[0] must be a DateTime,
-        /// otherwise nothing is generated but the follow-up applet still opens with an empty table.
+        /// otherwise nothing is generated and the follow-up applet does not open.
         /// An empty retParams would throw.
         /// </summary>
         public Result OnCloseGroupInspectionDueDateApplet(params object[] retParams)
@@ -282,9 +282,9 @@ namespace Welririx.AssetManagement
                 }
             }
 
-            // Any failure suppresses the summary. Code 68000 is replaced by a localized message
-            // about a zero usage time interval.
-            if (_result.IsSuccess)
+            // Any failure, or a missing due date, suppresses the summary. Code 68000 is replaced
+            // by a localized message about a zero usage time interval.
+            if (_result.IsSuccess && retParams[0] is DateTime)
                 _result += CallChildApplet("Welririx.AssetManagement.AfterGenerateGroupInspectionsApplet", null,
                     dtGrpInspScheds, _ctAssetsExpired);
             else

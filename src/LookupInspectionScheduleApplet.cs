@@ -183,11 +183,13 @@ namespace Welririx.AssetManagement
                     IAsset tmpAsset = NewComponent<IAsset>();
                     tmpAsset.AssetKey = _compKey;
 
-                    // This adds to the result assigned on the inspection type load, so a failure
-                    // here also affects the value LoadGridData returns.
-                    _result += tmpAsset.LoadByKey();
+                    // The asset's own result decides the asset ID column. It is added to the
+                    // result assigned on the inspection type load, so a failure here also affects
+                    // the value LoadGridData returns.
+                    Result _assetResult = tmpAsset.LoadByKey();
+                    _result += _assetResult;
                     
-                    if (_result.IsSuccess && _result.IsNoDataFound == false)
+                    if (_assetResult.IsSuccess && _assetResult.IsNoDataFound == false)
                         dr["UNITID"] = tmpAsset.GetFormattedAssetID();
                 }
             }
@@ -212,7 +214,7 @@ namespace Welririx.AssetManagement
 
         /// <summary>
         /// Each selected schedule generates into the shared table. A failed generation does not
-        /// stop the loop, but it does suppress the follow-up applet.
+        /// stop the loop, but it does suppress the follow-up applet, as does a missing due date.
         /// </summary>
         public Result OnCloseInspectionDueDateApplet(params object[] retParams)
         {
@@ -234,7 +236,7 @@ namespace Welririx.AssetManagement
                 }
 
             }
-            if (_result.IsSuccess)
+            if (_result.IsSuccess && retParams[0] is DateTime)
                 _result += CallChildApplet("Welririx.AssetManagement.AfterGenerateInspectionsApplet", null,
                     _inspScheds);
             else

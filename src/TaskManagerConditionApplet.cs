@@ -340,8 +340,7 @@ namespace Welririx.AssetManagement
                 base.SetControlValue(base.GetDecoratedName("ebInspType"), m_TaskConfig.InspectionType);
                 _InspSched.AssignedTo.EmployeeID = m_TaskConfig.AssignTo;
                 _InspSched.Responsibility.Code = m_TaskConfig.Responsibility;
-                // Only this control name is undecorated, unlike the other fields.
-                base.SetControlValue("ebDaysInAdvance", m_TaskConfig.DaysInAdvance);
+                base.SetControlValue(base.GetDecoratedName("ebDaysInAdvance"), m_TaskConfig.DaysInAdvance);
             }
 
             return result;

@@ -251,7 +251,7 @@ namespace Welririx.AssetManagement
                 if (res.IsSuccess && sConfig != null)
                 {
                     TaskConfig = (string)sConfig;
-                    if (sInspectionSource != "" || sInspectionSource == null)
+                    if (sInspectionSource != "" && sInspectionSource != null)
                     {
                         m_TaskConfig.InspectionSource = (string)GetStateValue("InspectionSource");
                     }
@@ -373,9 +373,7 @@ namespace Welririx.AssetManagement
                 SetControlValue(GetDecoratedName("ebInspType"), m_TaskConfig.InspectionType);                
                 groupInspSched.AssignedTo.EmployeeID = m_TaskConfig.AssignTo;
                 groupInspSched.Responsibility.Code = m_TaskConfig.Responsibility;
-                // This control name is not decorated, unlike the other controls set in this
-                // method.
-                SetControlValue("ebDaysInAdvance", m_TaskConfig.DaysInAdvance);
+                SetControlValue(GetDecoratedName("ebDaysInAdvance"), m_TaskConfig.DaysInAdvance);
             }
 
             return res;
@@ -597,10 +595,10 @@ namespace Welririx.AssetManagement
             m_Responsibility = sReponsibility;
 
 
-           // A null moniker skips the lookup and no window opens, and no message box is shown
-           // either.
+           // A null or empty moniker skips the lookup and no window opens, and no message box is
+           // shown either.
            string tableMoniker = BaseClassUtil.GetAssetInspectionTypeTableMoniker(intAssetType, sInspectionSource);
-            if (tableMoniker != null)
+            if (tableMoniker != "" && tableMoniker != null)
             {
                 IComponent comp = NewComponent(tableMoniker, CurrentUser);
                 comp.SetProperty("InspectionType", sInspectionType);            

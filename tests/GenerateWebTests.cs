@@ -36,6 +36,9 @@ namespace Welririx.AssetManagement.Tests
 
             web.Post(new { }, target: "menuCommand3", grid: "gdSearch", rows: new[] { 0, 1 });
             Assert.EndsWith("InspectionDue.aspx", web.Url.AbsolutePath);
+            web.Post(new { theDateBox = "" }, button: "btnOK");
+            Assert.EndsWith("Container.axd", web.Url.AbsolutePath);
+            web.Post(new { }, target: "menuCommand3", grid: "gdSearch", rows: new[] { 0, 1 });
             web.Post(new { theDateBox = "2027-03-31" }, button: "btnOK");
             Assert.EndsWith("AfterGenerateInspections.aspx", web.Url.AbsolutePath);
             Assert.Contains("The following inspections were generated:", web.Text);
@@ -72,6 +75,9 @@ namespace Welririx.AssetManagement.Tests
             int south = Regex.Matches(web.Text, @"\d+ \d+ 1[12][01] Service").Cast<Match>().ToList().FindIndex(m => m.Value.StartsWith("2 2 "));
             web.Post(new { }, target: "menuCommand2", grid: "gdSearch", rows: new[] { north, south });
             Assert.EndsWith("GroupInspectionDue.aspx", web.Url.AbsolutePath);
+            web.Post(new { theDateBox = "" }, button: "btnOK");
+            Assert.EndsWith("Container.axd", web.Url.AbsolutePath);
+            web.Post(new { }, target: "menuCommand2", grid: "gdSearch", rows: new[] { north, south });
             web.Post(new { theDateBox = "2027-01-31" }, button: "btnOK");
             Assert.EndsWith("AfterGenerateGroupInspections.aspx", web.Url.AbsolutePath);
             Assert.Contains("1 group inspection schedule(s) were skipped because their asset group holds an expired asset.", web.Text);
