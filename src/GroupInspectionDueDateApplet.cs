@@ -52,7 +52,7 @@ namespace Welririx.AssetManagement
         {
             // The raw control value is returned with no date validation. The opener must parse and
             // check it.
-            return CloseModalView(true, GetControlValue(("theDateBox")));
+            return CloseModalView(true, GetControlValue("theDateBox"));
         }
 
     }

@@ -71,12 +71,12 @@ namespace Welririx.AssetManagement
             // Non-usage assets have the usage reschedule box disabled and not editable.
             if (IsUsageEquipmentAsset(issic.Asset.AssetType))
             {
-                res += base.SetControlAttribute("ebReschedByUsageValue", "DisabledCanEdit", (object)true);
+                res += base.SetControlAttribute("ebReschedByUsageValue", "DisabledCanEdit", true);
             }
             else
             {
                 res += base.EnableControl("ebReschedByUsageValue", false);
-                res += base.SetControlAttribute("ebReschedByUsageValue", "DisabledCanEdit", (object)false);
+                res += base.SetControlAttribute("ebReschedByUsageValue", "DisabledCanEdit", false);
             }
 
             res += base.InitialLoad();
@@ -154,7 +154,7 @@ namespace Welririx.AssetManagement
             if (IsUsageEquipmentAsset(issic.Asset.AssetType))
             {
                 res += base.EnableControl("ebReschedByUsageValue", true);
-                res += base.SetControlAttribute("ebReschedByUsageValue", "DisabledCanEdit", (object)true);
+                res += base.SetControlAttribute("ebReschedByUsageValue", "DisabledCanEdit", true);
             }
             else
             {
@@ -162,7 +162,7 @@ namespace Welririx.AssetManagement
                 // is not saved.
                 res += base.SetControlValue("ebReschedByUsageValue", "0.00");
                 res += base.EnableControl("ebReschedByUsageValue", false);
-                res += base.SetControlAttribute("ebReschedByUsageValue", "DisabledCanEdit", (object)false);
+                res += base.SetControlAttribute("ebReschedByUsageValue", "DisabledCanEdit", false);
             }
 
             return res;

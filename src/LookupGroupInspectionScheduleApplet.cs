@@ -90,7 +90,7 @@ namespace Welririx.AssetManagement
             //UC-00059293- Asset Manager displays asset type of AllAssets in Search screen for group inspection schedule.  Problem caused by labels being set to yes, resulting in usage of non-purchased data from translation tables.
 
             DropDownBox dwAssetTypes = (DropDownBox)(FindControl("SearchCombo_ddbAssetType"));
-            if ((object)dwAssetTypes != null)
+            if (dwAssetTypes != null)
             {
                 // Only purchased asset types from the "AllAssets" list are offered, so types the
                 // site has not bought never reach the drop-down.
@@ -98,7 +98,7 @@ namespace Welririx.AssetManagement
                 _AssetTypeList = ServerApplication.Resolve<IAssetList>();
                 _AssetTypeList.ListId = "AllAssets";
                 IAssetTypeCollection _assetTypes;
-                _assetTypes = (IAssetTypeCollection)_AssetTypeList.CreateAssetTypeList();
+                _assetTypes = _AssetTypeList.CreateAssetTypeList();
 
                 IEnumerable<IAssetType> _typeList = _assetTypes.PurchasedAssetTypes;
 

@@ -140,7 +140,7 @@ namespace Welririx.AssetManagement
                 SaveStateValue("ConfigData", m_TaskConfig);
 
                 IInspectionSchedule _InspSched = (IInspectionSchedule)NewComponent("Welririx.AssetManagement.InspectionSchedule");
-                if ((object)_InspSched != null)
+                if (_InspSched != null)
                     base.CompList.Add(_InspSched, m_InspSched);
             }
 

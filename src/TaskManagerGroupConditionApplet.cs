@@ -227,7 +227,7 @@ namespace Welririx.AssetManagement
                 {
                     // The config is loaded before base.InitViewEx so it is already in state when
                     // the base initialisation runs.
-                    TaskConfig = (string)sConfig;
+                    TaskConfig = sConfig;
                 }
             }
             if (res.IsSuccess)
@@ -250,7 +250,7 @@ namespace Welririx.AssetManagement
                 m_strCallersUCCID = id;
                 if (res.IsSuccess && sConfig != null)
                 {
-                    TaskConfig = (string)sConfig;
+                    TaskConfig = sConfig;
                     if (sInspectionSource != "" && sInspectionSource != null)
                     {
                         m_TaskConfig.InspectionSource = (string)GetStateValue("InspectionSource");
