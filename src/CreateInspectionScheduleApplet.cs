@@ -56,7 +56,7 @@ namespace Welririx.AssetManagement
 
             SaveStateValue("showSavedPage", true);
 
-            IInspectionSchedule inspSched = (IInspectionSchedule)CompList.GetByID("InspSched");
+            IInspectionSchedule inspSched = (IInspectionSchedule)CompList.GetByID(m_InspSched);
             if (inspSched != null)
             {
                 inspSched.Asset.AssetType.AssetType = Converter.CastToInt(assetType);
@@ -452,12 +452,12 @@ namespace Welririx.AssetManagement
                 ret = true;
                 switch (assetType.AssetType)
                 {
-                    case 115:
-                    case 114:
-                    case 117:
-                    case 116:
-                    case 119:
-                    case 118:
+                    case (int)SystemAssetTypes.ASSET_TYPE_FAC_ASSET:
+                    case (int)SystemAssetTypes.ASSET_TYPE_EXTERNAL_ASSET:
+                    case (int)SystemAssetTypes.ASSET_TYPE_PROPERTY:
+                    case (int)SystemAssetTypes.ASSET_TYPE_ITEM:
+                    case (int)SystemAssetTypes.ASSET_TYPE_VEHICLE:
+                    case (int)SystemAssetTypes.ASSET_TYPE_SYSTEM_ASSET:
                         ret = false;
                         break;
                     default:

@@ -282,13 +282,13 @@ namespace Welririx.AssetManagement
                 }
             }
 
-            // Any failure, or a missing due date, suppresses the summary. Code 68000 is replaced
-            // by a localized message about a zero usage time interval.
+            // Any failure, or a missing due date, suppresses the summary. A zero time interval
+            // result is replaced by a localized message.
             if (_result.IsSuccess && retParams[0] is DateTime)
                 _result += CallChildApplet("Welririx.AssetManagement.AfterGenerateGroupInspectionsApplet", null,
                     dtGrpInspScheds, _ctAssetsExpired);
             else
-                if (_result.Code == 68000)
+                if (_result.Code == ScheduleBase.TIME_INTERVAL_ZERO)
             {
                 string text = "UsageTimeIntervalCannotBeZero";
                 _result = LoadLocalString(ref text, "UsageTimeIntervalCannotBeZero");

@@ -240,7 +240,7 @@ namespace Welririx.AssetManagement
                 _result += CallChildApplet("Welririx.AssetManagement.AfterGenerateInspectionsApplet", null,
                     _inspScheds);
             else
-                if (_result.Code == 68000)
+                if (_result.Code == ScheduleBase.TIME_INTERVAL_ZERO)
             {
                 string text = "UsageTimeIntervalCannotBeZero";
                 _result = LoadLocalString(ref text, "UsageTimeIntervalCannotBeZero");
