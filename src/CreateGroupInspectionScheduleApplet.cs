@@ -196,8 +196,7 @@ namespace Welririx.AssetManagement
                             // NoDataFound is also carried into the returned result.
                             if (result.IsSuccess && !result.IsNoDataFound)
                             {
-                                String parentObject = comp.GetProperty("InspectionType").ToString();
-                                eb.Text = parentObject;
+                                eb.Text = comp.GetProperty("InspectionType").ToString();
                             }
                         }
                     }

@@ -162,9 +162,7 @@ namespace Welririx.AssetManagement
                 //we show whatever is the the inspeciton source name instead of the code.
                 if (_cmpSource.ToUpper() == "S")
                 {
-                    string _currvalue = "Service";
-                    if (_currvalue != null)
-                        dr["INSPSOURCE"] = _currvalue;
+                    dr["INSPSOURCE"] = "Service";
                     //get inspection type
                     //we don't need to reduce db access in this case. because, there are unique.
                     Int32 _inspTypeKey = ((IReadOnlyComponent)base.CurrentUser).GetProvider().GetInt(dr["INSPTYPE"]);

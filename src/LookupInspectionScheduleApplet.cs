@@ -138,9 +138,7 @@ namespace Welririx.AssetManagement
                 //we show whatever is the the inspection source name instead of the code.
                 if (_cmpSource.ToUpper() == "S")
                 {
-                    string _currvalue = "Service";
-                    if (_currvalue != null)
-                        dr["INSPSOURCE"] = _currvalue;
+                    dr["INSPSOURCE"] = "Service";
 
                     //get inspection type
                     //we don't need to reduce db access in this case. because, there are unique.

@@ -329,8 +329,7 @@ namespace Welririx.AssetManagement
                 // example "A.B.Table" gives "Table.InspectionType".
                 int index = tableMoniker.LastIndexOf(".");
                 String sRelation = tableMoniker.Substring(index + 1) + ".InspectionType";
-                string tableMonikerWithNamespace = tableMoniker;
-                this.SystemPopupSearch(tableMonikerWithNamespace, sRelation);                
+                this.SystemPopupSearch(tableMoniker, sRelation);                
             }
             else
             {

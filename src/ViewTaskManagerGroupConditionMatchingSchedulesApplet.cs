@@ -165,8 +165,7 @@ namespace Welririx.AssetManagement
                 // otherwise the user gets a message and no window.
                 if (result.IsSuccess && !result.IsNoDataFound)
                 {
-                    int i = inspectiontypetable.GetProperty("InspectionTypeKey").CastToInt();
-                    this.m_InspectionType = i;
+                    this.m_InspectionType = inspectiontypetable.GetProperty("InspectionTypeKey").CastToInt();
                     // The result of the lookup is still returned, so a caller sees a failed or
                     // empty load as well as the message.
                     OpenWindow(this.PageUrl, 600, 436);
