@@ -202,8 +202,8 @@ namespace Welririx.AssetManagement
                     }
                 }
 
-                // This cast assumes the group page uses the CreateInspectionSchedule page class.
-                // It gives a null reference on update if the page is a different class.
+                // This cast assumes the page is a CreateGroupInspectionSchedule. Any other page
+                // class gives a null reference on update.
                 CreateGroupInspectionSchedule page = Page as CreateGroupInspectionSchedule;
                 if (updating)
                 {
@@ -336,12 +336,12 @@ namespace Welririx.AssetManagement
                  * To resolve this the comp-list for "inspectiontype" will be loaded then
                  * the InspectionTypeKey will be passed on to inspSched           
                  ***/
-                String str = BaseClassUtil.GetAssetInspectionTypeTableMoniker(inspSched.AssetType.AssetType, "S");
+                String tableMoniker = BaseClassUtil.GetAssetInspectionTypeTableMoniker(inspSched.AssetType.AssetType, "S");
                 // When the asset type has no inspection-type table, the lookup is skipped and the
                 // schedule keeps whatever InspectionType it already holds.
-                if (str != null)
+                if (tableMoniker != null)
                 {
-                    IComponent compInspectType = NewComponent(str, CurrentUser);
+                    IComponent compInspectType = NewComponent(tableMoniker, CurrentUser);
                     String inspType = (String)GetControlValue("ebInspType");
                     compInspectType.SetProperty("InspectionType", inspType);
 

@@ -35,10 +35,10 @@ namespace Welririx.AssetManagement
 
         protected override Result InitialLoad()
         {
-            GroupInspectionDue ThePage = Page as GroupInspectionDue;
+            GroupInspectionDue page = Page as GroupInspectionDue;
             // The default is today's server date in the server culture's short format. The caller
             // receives whatever text is in the box.
-            ThePage.dateBox.Text = ServerApplication.GetDateToday().ToShortDateString();
+            page.dateBox.Text = ServerApplication.GetDateToday().ToShortDateString();
 
             return base.InitialLoad();
         }

@@ -81,12 +81,12 @@ namespace Welririx.AssetManagement
                 {
                     IAssetList assetList = ServerApplication.Resolve<IAssetList>();
                     assetList.ListId = "AllAssets";
-                    IAssetTypeCollection assTypeCol = assetList.CreateAssetTypeList();
+                    IAssetTypeCollection assetTypeCol = assetList.CreateAssetTypeList();
 
-                    IEnumerable<IAssetType> purchaseTypes = assTypeCol.PurchasedAssetTypes;
-                    foreach (IAssetType assType in purchaseTypes)
+                    IEnumerable<IAssetType> purchaseTypes = assetTypeCol.PurchasedAssetTypes;
+                    foreach (IAssetType assetType in purchaseTypes)
                     {
-                        DropDownItem item = new DropDownItem(assType.FullDisplayName, assType.AssetType.ToString(), "");
+                        DropDownItem item = new DropDownItem(assetType.FullDisplayName, assetType.AssetType.ToString(), "");
                         ddbAssetType.AddItem(item);
                     }
 
@@ -223,7 +223,7 @@ namespace Welririx.AssetManagement
             Result res = Result.Success;
            
             
-            IGroupInspectionSchedule gip = (IGroupInspectionSchedule)CompList.GetByID(m_GroupInspSched);
+            IGroupInspectionSchedule grpInspSched = (IGroupInspectionSchedule)CompList.GetByID(m_GroupInspSched);
             //unpack SourceField deicsion coming from pop-up applet originator
             string controlID = (string)GetControlValue(VContext.SourceID); 
                         
@@ -231,7 +231,7 @@ namespace Welririx.AssetManagement
             EventDelegate del = new EventDelegate(InspectionTypePopupClosed);
             // The popup is given the asset type, so it lists only types for that asset type, along
             // with the control that opened it.
-            object[] appletParams = new object[] { gip.AssetType.AssetType, controlID };
+            object[] appletParams = new object[] { grpInspSched.AssetType.AssetType, controlID };
             res = this.CallChildApplet(childAppletID, del, appletParams);
             return res;
         }
@@ -254,9 +254,9 @@ namespace Welririx.AssetManagement
 
         public Result ViewGroupProject()
         {
-            IGroupInspectionSchedule si = (IGroupInspectionSchedule)CompList.GetByID(m_GroupInspSched);
+            IGroupInspectionSchedule grpInspSched = (IGroupInspectionSchedule)CompList.GetByID(m_GroupInspSched);
             string childAppletID = "Welririx.AssetManagement.AssetGroupViewerApplet";
-            object[] appletParams = new object[] { si.AssetGroup.GroupKey  };
+            object[] appletParams = new object[] { grpInspSched.AssetGroup.GroupKey  };
             return this.CallChildApplet(childAppletID, null, appletParams);
         }
         

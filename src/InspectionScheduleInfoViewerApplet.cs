@@ -51,14 +51,14 @@ namespace Welririx.AssetManagement
         {	
             Result res = Result.Success;
 
-            IInspectionSchedule issic = (IInspectionSchedule)CompList.GetByID(m_InspSched);
+            IInspectionSchedule insSched = (IInspectionSchedule)CompList.GetByID(m_InspSched);
 
             // Get Usage UOM for Equipment asset types
-            if (IsUsageEquipmentAsset(issic.Asset.AssetType))
+            if (IsUsageEquipmentAsset(insSched.Asset.AssetType))
             {
                 // For usage equipment, the UOM code comes from the asset detail; an empty code
                 // leaves the box unchanged.
-                string assetUomCode = ((IComponent)issic.Asset.Detail).GetProperty("TotalUsageUOM.Code").ToString();
+                string assetUomCode = ((IComponent)insSched.Asset.Detail).GetProperty("TotalUsageUOM.Code").ToString();
                 EditBox ebUsageUOM = this.FindControl("ebUsageUOM") as EditBox;
                 if (ebUsageUOM != null && assetUomCode != "")
                 {
@@ -69,7 +69,7 @@ namespace Welririx.AssetManagement
             res += this.SetInspectionType();
 
             // Non-usage assets have the usage reschedule box disabled and not editable.
-            if (IsUsageEquipmentAsset(issic.Asset.AssetType))
+            if (IsUsageEquipmentAsset(insSched.Asset.AssetType))
             {
                 res += base.SetControlAttribute("ebReschedByUsageValue", "DisabledCanEdit", true);
             }
@@ -147,11 +147,11 @@ namespace Welririx.AssetManagement
         {
             Result res = Result.Success;
 
-            IInspectionSchedule issic = (IInspectionSchedule)CompList.GetByID(m_InspSched);
+            IInspectionSchedule insSched = (IInspectionSchedule)CompList.GetByID(m_InspSched);
 
             res += base.SetControlValue("ebInspType", "");
 
-            if (IsUsageEquipmentAsset(issic.Asset.AssetType))
+            if (IsUsageEquipmentAsset(insSched.Asset.AssetType))
             {
                 res += base.EnableControl("ebReschedByUsageValue", true);
                 res += base.SetControlAttribute("ebReschedByUsageValue", "DisabledCanEdit", true);
@@ -177,14 +177,14 @@ namespace Welririx.AssetManagement
             Result res = Result.Success;
            
             
-            IInspectionSchedule ass = (IInspectionSchedule)CompList.GetByID(m_InspSched);
+            IInspectionSchedule insSched = (IInspectionSchedule)CompList.GetByID(m_InspSched);
             //unpack SourceField deicsion coming from pop-up applet originator
             string controlID = (string)GetControlValue(VContext.SourceID); 
              
             
             string childAppletID = "Welririx.AssetManagement.InspectionTypePopupApplet";
             EventDelegate del = new EventDelegate(InspectionTypePopupClosed);
-            object[] appletParams = new object[] { ass.Asset.AssetType.AssetType, controlID };
+            object[] appletParams = new object[] { insSched.Asset.AssetType.AssetType, controlID };
             res = this.CallChildApplet(childAppletID, del, appletParams);
             return res;
         }

@@ -170,16 +170,16 @@ namespace Welririx.AssetManagement
 
                     //load the asset inspection type.
                     string moniker = BaseClassUtil.GetAssetInspectionTypeTableMoniker(_compType, _cmpSource);
-                    IComponent _assetInspecitonType = base.NewComponent(moniker, CurrentUser);
-                    _assetInspecitonType.SetProperty("InspectionTypeKey", _inspTypeKey);
-                    _result = _assetInspecitonType.LoadByKey();
+                    IComponent _assetInspectionType = base.NewComponent(moniker, CurrentUser);
+                    _assetInspectionType.SetProperty("InspectionTypeKey", _inspTypeKey);
+                    _result = _assetInspectionType.LoadByKey();
                     // A failed load stops processing the remaining rows. Those rows keep their raw
                     // codes, while the base grid load still runs on the whole table.
                     if (_result.IsSuccess == false)
                         break;
                     if (_result.IsNoDataFound == false)
                     {
-                        string currvalue = _assetInspecitonType.GetProperty("InspectionType").ToString();
+                        string currvalue = _assetInspectionType.GetProperty("InspectionType").ToString();
                         // ADDBY is reused to show the inspection type description. It is blank
                         // when no type is found for the key.
                         dr["ADDBY"] = currvalue;

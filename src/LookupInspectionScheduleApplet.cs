@@ -147,17 +147,17 @@ namespace Welririx.AssetManagement
 
                     //load the asset inspection type.
                     string moniker = BaseClassUtil.GetAssetInspectionTypeTableMoniker(_compType, _cmpSource);
-                    IComponent _assetInspecitonType = base.NewComponent( moniker, CurrentUser);
-                    _assetInspecitonType.SetProperty("InspectionTypeKey", _inspTypeKey);
+                    IComponent _assetInspectionType = base.NewComponent( moniker, CurrentUser);
+                    _assetInspectionType.SetProperty("InspectionTypeKey", _inspTypeKey);
                     // The result is overwritten instead of accumulated, so a failure from an
                     // earlier row's asset load does not carry over. A failure here stops
                     // processing the remaining rows.
-                    _result = _assetInspecitonType.LoadByKey();
+                    _result = _assetInspectionType.LoadByKey();
                     if (_result.IsSuccess == false)
                         break;
                     if (_result.IsNoDataFound == false)
                     {
-                        string sTypeDescription = _assetInspecitonType.GetProperty("InspectionType").ToString();
+                        string sTypeDescription = _assetInspectionType.GetProperty("InspectionType").ToString();
                             
                         dr["ADDBY"] = sTypeDescription; 
                     }

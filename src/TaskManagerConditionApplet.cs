@@ -388,22 +388,22 @@ namespace Welririx.AssetManagement
 
             IInspectionSchedule _InspSched = (IInspectionSchedule)base.CompList.GetByID(m_InspSched);
 
-            int asstType = _InspSched.Asset.AssetType.AssetType;
+            int assetType = _InspSched.Asset.AssetType.AssetType;
 
             // Asset type 0 means no type has been chosen yet.
-            if (asstType != 0)
+            if (assetType != 0)
             {
                 string inspSource = (string)base.GetControlValue(base.GetDecoratedName("ebInspectionSource"));
 
-                string mon = BaseClassUtil.GetAssetInspectionTypeTableMoniker(asstType, inspSource);
+                string tableMoniker = BaseClassUtil.GetAssetInspectionTypeTableMoniker(assetType, inspSource);
 
-                if (mon != "" && mon != null)
+                if (tableMoniker != "" && tableMoniker != null)
                 {
                     // The popup field prefix is the last dotted segment of the moniker, for
                     // example "A.B.Type" gives "Type.InspectionType".
-                    int p = mon.LastIndexOf('.');
-                    string m = mon.Substring(p + 1);
-                    base.SystemPopupSearch(mon, m + ".InspectionType");
+                    int index = tableMoniker.LastIndexOf('.');
+                    string tableName = tableMoniker.Substring(index + 1);
+                    base.SystemPopupSearch(tableMoniker, tableName + ".InspectionType");
                 }
                 else
                     base.OpenMessageBox("The asset is not avalable for this inspection source: " + inspSource + ".");

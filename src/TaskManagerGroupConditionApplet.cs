@@ -576,10 +576,10 @@ namespace Welririx.AssetManagement
         /// <param name="sInspectionSource">Inspection Source</param>
         /// <param name="sInspectionType">Inspection Type</param>
         /// <param name="sAssignedTo">Assigned To</param>
-        /// <param name="sReponsibility">Responsibility</param>
+        /// <param name="sResponsibility">Responsibility</param>
         /// <returns></returns>
         public Result InitView(int intAsset, int intAssetType, string sInspectionSource, string sInspectionType,
-            string sAssignedTo, string sReponsibility)
+            string sAssignedTo, string sResponsibility)
         {
             Result ret = Result.Success;
        
@@ -591,7 +591,7 @@ namespace Welririx.AssetManagement
             m_OrigionalInspectionType = sInspectionType;
             m_OrigionalInspectionSource = sInspectionSource;
             m_AssignedTo = sAssignedTo;
-            m_Responsibility = sReponsibility;
+            m_Responsibility = sResponsibility;
 
 
            // A null or empty moniker skips the lookup and no window opens, and no message box is

@@ -117,9 +117,9 @@ namespace Welririx.AssetManagement
             Result result = base.SetDefaultValues();
 
             // The collection is created once here and reused by InitialLoad through CompList.
-            IGroupInspectionScheduleCollection dbOGroupInspectionScheduleCollection = (IGroupInspectionScheduleCollection)NewComponent("Welririx.AssetManagement.GroupInspectionScheduleCollection");
-            if (dbOGroupInspectionScheduleCollection != null) {
-                CompList.Add(dbOGroupInspectionScheduleCollection, m_GISCollection);
+            IGroupInspectionScheduleCollection groupInspScheds = (IGroupInspectionScheduleCollection)NewComponent("Welririx.AssetManagement.GroupInspectionScheduleCollection");
+            if (groupInspScheds != null) {
+                CompList.Add(groupInspScheds, m_GISCollection);
             }
             return result;
         }
@@ -188,17 +188,17 @@ namespace Welririx.AssetManagement
         {
             Result result = base.InitialLoad();
 
-            IGroupInspectionSchedule oDBOGroupInspectionSchedule = (IGroupInspectionSchedule)NewComponent("Welririx.AssetManagement.GroupInspectionSchedule");
+            IGroupInspectionSchedule groupInspSched = (IGroupInspectionSchedule)NewComponent("Welririx.AssetManagement.GroupInspectionSchedule");
             // Returns the collection registered in SetDefaultValues; if it was never created
             // nothing is loaded and the grid stays empty.
-            IGroupInspectionScheduleCollection oGroupInspectionScheduleCollection = (IGroupInspectionScheduleCollection)CompList.GetByID(this.m_GISCollection);
-            if (oGroupInspectionScheduleCollection != null && oDBOGroupInspectionSchedule != null)
+            IGroupInspectionScheduleCollection groupInspScheds = (IGroupInspectionScheduleCollection)CompList.GetByID(this.m_GISCollection);
+            if (groupInspScheds != null && groupInspSched != null)
             {
                 // The group is loaded even when no group was chosen, but its key is only used when
                 // an ID was given.
-                oDBOGroupInspectionSchedule.AssetGroup.AssetGroupID = this.m_AssetGroup;
-                oDBOGroupInspectionSchedule.AssetGroup.Load();
-                int groupKey = oDBOGroupInspectionSchedule.AssetGroup.GroupKey;
+                groupInspSched.AssetGroup.AssetGroupID = this.m_AssetGroup;
+                groupInspSched.AssetGroup.Load();
+                int groupKey = groupInspSched.AssetGroup.GroupKey;
 
                 DBOperativeCollection keys = new DBOperativeCollection();
                 // in case user does not select any asset group, don't add criteria for asset group
@@ -227,7 +227,7 @@ namespace Welririx.AssetManagement
 
                 // Each criterion that was added narrows the query; with no criteria every group
                 // inspection schedule is loaded.
-                result = oGroupInspectionScheduleCollection.Load(keys);
+                result = groupInspScheds.Load(keys);
 
                 // Column names match the grid column IDs so AddData can bind each value to its
                 // column.
@@ -241,7 +241,7 @@ namespace Welririx.AssetManagement
                 if (result.IsSuccess && !result.IsNoDataFound)
                 {
 
-                    foreach (IGroupInspectionSchedule groupInspectionSchedule in oGroupInspectionScheduleCollection)
+                    foreach (IGroupInspectionSchedule groupInspectionSchedule in groupInspScheds)
                     {
                         // The source and type columns repeat the user's chosen texts on every row
                         // rather than each schedule's own values.
